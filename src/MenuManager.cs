@@ -164,12 +164,15 @@ public class MenuManager : MonoBehaviour
             }
 
             // Air time only counts after the first second of a run and while off ground; the label
-            // updates only once airborne for over a second.
+            // shows and updates only once airborne for over a second.
             if(_LevelTimer > 1.0f && _AirTimerLabel != null && !_IsOnGround)
             {
                 _AirTimer += Time.deltaTime;
                 if (_AirTimer > 1.0f)
+                {
+                    _AirTimerLabel.gameObject.SetActive(true);
                     _AirTimerLabel.text = "AIR TIME: " + _AirTimer.ToString("F2") + " S";
+                }
             }
 
             if (Input.GetKeyDown(KeyCode.UpArrow))
@@ -364,7 +367,8 @@ public class MenuManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Hold of at least one second restarts from the start, a shorter tap from the checkpoint.
+    /// Hold of at least one second restarts from the start, a shorter tap from the checkpoint; a
+    /// release after Update's hold restart does nothing more.
     /// </summary>
     public void RestartButtonEnd()
     {
@@ -372,7 +376,7 @@ public class MenuManager : MonoBehaviour
         {
             RestartCourse();
         }
-        else
+        else if (_RestartTimer >= 0)
         {
             Restart();
         }
