@@ -211,12 +211,14 @@ public class MenuManager : MonoBehaviour
                 RightStop();
             }
 
-            if(Input.GetKeyDown(KeyCode.R))
+            // Restart and pause keys act only outside the menu screens.
+            bool inMenu = _MainMenu.activeSelf || _VehicleSelectScreen.activeSelf || _LevelSelectScreen.activeSelf;
+            if(!inMenu && Input.GetKeyDown(KeyCode.R))
             {
                 Restart();
             }
 
-            if(Input.GetKeyDown(KeyCode.Escape))
+            if(!inMenu && Input.GetKeyDown(KeyCode.Escape))
             {
                 PausePressed();
             }

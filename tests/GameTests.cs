@@ -118,7 +118,7 @@ public class GameTests
     [Fact]
     public void CheckpointIsStoredOnceAndARestartSpawnsAboveIt()
     {
-        Do("LoadLevel 1", "wait 6", "touch Checkpoint");
+        Do("tap", "LoadLevelSelect", "LoadLevel 1", "wait 6", "touch Checkpoint");
         float time = PlayerPrefs.GetFloat("CheckPointTime1");
         Assert.Equal("Checkpoint", PlayerPrefs.GetString("CheckPoint1"));
         Do("wait 1", "touch Checkpoint");
@@ -207,7 +207,7 @@ public class GameTests
     [Fact]
     public void EscapePausesWithABannerAndCrashesAreIgnored()
     {
-        Do("LoadLevel 1", "wait 6");
+        Do("tap", "LoadLevelSelect", "LoadLevel 1", "wait 6");
         Said();
         Do("key Escape", "Crashed");
         Assert.False(_Menu._CrashedScreen.activeSelf);
@@ -218,10 +218,12 @@ public class GameTests
     [Fact]
     public void MainMenuRemovesTheBikeAndRestartsTime()
     {
-        Do("LoadLevel 1", "wait 6", "key Escape", "LoadMainMenu");
+        Do("tap", "LoadLevelSelect", "LoadLevel 1", "wait 6", "key Escape", "LoadMainMenu");
         Assert.True(_Menu._MainMenu.activeSelf);
         Assert.Null(Bike);
+        Do("key Escape", "key R", "wait 1");
         Assert.Equal(1, Time.timeScale);
+        Assert.False(_Menu._LoadScreen.activeSelf);
     }
 
     [Fact]
@@ -259,7 +261,7 @@ public class GameTests
     [Fact]
     public void FurthestCrashedRunIsKeptAndPlayedBackOnAGhost()
     {
-        Do("LoadLevel 1", "wait 6", "key UpArrow", "wait 2", "touch Mine", "land", "wait 3");
+        Do("tap", "LoadLevelSelect", "LoadLevel 1", "wait 6", "key UpArrow", "wait 2", "touch Mine", "land", "wait 3");
         string recording = PlayerPrefs.GetString("recording");
         Assert.True(PlayerPrefs.GetFloat("recording distance") > 5);
         Do("key R", "wait 6");
