@@ -83,7 +83,7 @@ public class MenuManager : MonoBehaviour
         {
             // _GameName is cast to an index, so _UnityAdIds, _AdMobBanners and _AdMobInters must
             // all hold an entry for every GameName value in enum order.
-            Advertisement.Initialize(_UnityAdIds[(int)_GameName], false); //Put game id here
+            Advertisement.Initialize(_UnityAdIds[(int)_GameName], false);
         }
         else
         {
@@ -157,10 +157,10 @@ public class MenuManager : MonoBehaviour
 
             if (_TimeLabel != null)
             {
-                TimeSpan t = TimeSpan.FromSeconds((double)_LevelTimer);
+                TimeSpan t = TimeSpan.FromSeconds(_LevelTimer);
                 // Third field is hundredths: 83.456 s shows as 01:23:45. Minutes wrap past an hour
                 // because only t.Minutes is used.
-                _TimeLabel.text = "" + string.Format("{0:D2}:{1:D2}:{2:D2}", t.Minutes, t.Seconds, t.Milliseconds / 10);
+                _TimeLabel.text = string.Format("{0:D2}:{1:D2}:{2:D2}", t.Minutes, t.Seconds, t.Milliseconds / 10);
             }
 
             // Air time only counts after the first second of a run and while off ground; the label
@@ -454,7 +454,7 @@ public class MenuManager : MonoBehaviour
         }
         // Levels load from Resources under a folder named by _GameVersion, e.g. version 1 level 3
         // loads "1/Level3".
-        GameObject level = Resources.Load("" + _GameVersion + "/Level" + levelNumber) as GameObject;
+        GameObject level = Resources.Load(_GameVersion + "/Level" + levelNumber) as GameObject;
         yield return new WaitForSeconds(1);
 
         Instantiate(level, Vector3.zero, Quaternion.identity);
@@ -472,7 +472,7 @@ public class MenuManager : MonoBehaviour
             checkpoint.GetComponent<CheckPointController>().Activate();
             player = Instantiate(_MotorCyclePrefab, checkpoint.transform.position  + new Vector3(0,2,0) , Quaternion.Euler(0,90,0)) as GameObject;
 
-            _LevelTimer = PlayerPrefs.GetFloat("CheckPointTime" + Instance._LevelNumber);
+            _LevelTimer = PlayerPrefs.GetFloat("CheckPointTime" + _LevelNumber);
             PlayerPrefs.SetString("CurrentCheckpoint", PlayerPrefs.GetString("CheckPoint" + _LevelNumber));
             PlayerPrefs.Save();
         }
@@ -484,10 +484,9 @@ public class MenuManager : MonoBehaviour
         }
 
         _LevelLabel.text = "Level " + _LevelNumber;
-        TimeSpan t = System.TimeSpan.FromSeconds((double)_LevelTimer);
-        _TimeLabel.text = "" + string.Format("{0:D2}:{1:D2}:{2:D2}", t.Minutes, t.Seconds, t.Milliseconds / 10);
+        TimeSpan t = TimeSpan.FromSeconds(_LevelTimer);
+        _TimeLabel.text = string.Format("{0:D2}:{1:D2}:{2:D2}", t.Minutes, t.Seconds, t.Milliseconds / 10);
 
-        GameObject airTimerLabel = GameObject.Find("AirTimer Label");
         _AirTimerLabel.gameObject.SetActive(false);
 
         _Crashed = false;
@@ -622,7 +621,7 @@ public class MenuManager : MonoBehaviour
         }
 
         // Reuses the already formatted timer label text.
-        _WinLabel.text = "" + "YOUR TIME: " + _TimeLabel.text;
+        _WinLabel.text = "YOUR TIME: " + _TimeLabel.text;
         if (_WorldBestTime != string.Empty)
         {
             _WinLabel.text += "\nWORLD BEST: " + _WorldBestTime;
