@@ -8,7 +8,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// The game's jobs, played with the example's commands on its scene under the stand-in engine.
+/// The game's features, played with the example's commands on its scene under the stand-in engine.
 /// </summary>
 public class GameTests
 {
